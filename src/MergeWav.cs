@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Media;
+namespace CyMergeWav
+{
+    public class MergeWav
+    {
+        public static void Play(string args)
+        {
+            // Any failure, such as bad headers, a short file or a playback error, is swallowed, so
+            // the caller never learns whether anything played.
+            try
+            {
+                if (args == null || args.Length == 0)
+                {
+                    return;
+                }
+                // Names are used exactly as split, with no trimming. Duplicates are loaded and
+                // played again each time they appear.
+                List<string> arrayList = args.Split(',').ToList();
+                var dir = AppDomain.CurrentDomain.BaseDirectory + "wav\\";
+                var mStreams = new ObservableCollection<Stream>();
+                foreach (var item in arrayList)
+                {
+                    var fileName = dir + item;
+                    if (!File.Exists(fileName))
+                    {
+                        continue;
+                    }
+                    mStreams.Add(new MemoryStream(File.ReadAllBytes(fileName)));
+                }
+                // If no named file exists, nothing is played.
+                if (!(mStreams.Count > 0)) return;
+
+                var currentPosition = 0;
+                var headers = new List<byte[]>();
+                var chunkSizes = new List<int>();
+                var chunkPositions = new List<int>();
+                foreach (var mStream in mStreams)
+                {
+                    mStream.Position = 0;
+                    var bytes = new byte[46]; // read first headers
+                    mStream.Read(bytes, 0, bytes.Length);
+                    // Offset 16 holds the fmt chunk length, so for a 16-byte fmt chunk the data
+                    // size field sits at 16 + 20 + 4 = 40.
+                    var findStartBufferPosition = BitConverter.ToInt32(bytes, 16);
+                    currentPosition = findStartBufferPosition + 20 + 4;
+                    headers.Add(bytes);
+                    // Offset 4 is the RIFF chunk size. These sizes are added up later and written
+                    // into every header.
+                    chunkSizes.Add(BitConverter.ToInt32(bytes, 4));
+                    chunkPositions.Add(BitConverter.ToInt32(bytes, currentPosition));
+                }
+                var sumSize = 0;
+                foreach (var item in chunkSizes)
+                {
+                    sumSize += item;
+                }
+                var sumSizeArray = BitConverter.GetBytes(sumSize);
+                var sumChunkSize = 0;
+                foreach (var item in chunkPositions)
+                {
+                    sumChunkSize += item;
+                }
+                var sumChunkSizeArray = BitConverter.GetBytes(sumChunkSize);
+
+                using (Stream stream = new MemoryStream())
+                {
+                    var bw = new BinaryWriter(stream);
+                    for (var i = 0; i < headers.Count; i++)
+                    {
+                        for (int idx1 = 4, j = 0; idx1 < 8; idx1++, j++) headers[i][idx1] = sumSizeArray[j];
+                        // currentPosition holds the offset computed for the last file read, and
+                        // that one offset is used for every header.
+                        for (int idx1 = currentPosition, j = 0; idx1 < currentPosition + 4; idx1++, j++) headers[i][idx1] = sumChunkSizeArray[j];
+                        bw.Write(headers[i]);
+                    }
+                    var currentChunk = 0;
+                    foreach (var mStream in mStreams)
+                    {
+                        mStream.Position = currentPosition + 4;
+                        if (currentChunk < chunkPositions.Count)
+                        {
+                            // Reads the data length minus 40 bytes, starting just past the data
+                            // size field. For example, a size of 1040 copies 1000 bytes.
+                            int rSize = chunkPositions[currentChunk] - 40;
+                            byte[] r = new byte[rSize];
+                            mStream.Read(r, 0, rSize);
+                            bw.Write(r, 0, rSize);
+                            currentChunk++;
+                        }
+                    }
+                    var sPlay = new SoundPlayer();
+                    if (stream != null)
+                    {
+                        sPlay.Stream = null;
+                        sPlay.Stream = stream;
+                        stream.Position = 0;
+                        sPlay.LoadAsync();
+                        // PlaySync blocks the caller until the whole joined stream has finished
+                        // playing.
+                        sPlay.PlaySync();
+                    }
+                    bw.Flush();
+                    bw.Close();
+                    stream.Flush();
+                    stream.Close();
+                    sPlay.Dispose();
+                    bw.Dispose();
+                    stream.Dispose();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
