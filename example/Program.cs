@@ -1,0 +1,10 @@
+namespace CyMergeWav
+{
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            MergeWav.Play(args.Length > 0 ? args[0] : null);
+        }
+    }
+}
