@@ -76,7 +76,8 @@ namespace CyMergeWav
                         // currentPosition holds the offset computed for the last file read, and
                         // that one offset is used for every header.
                         for (int idx1 = currentPosition, j = 0; idx1 < currentPosition + 4; idx1++, j++) headers[i][idx1] = sumChunkSizeArray[j];
-                        bw.Write(headers[i]);
+                        // One header only, the first, up to and with its data size field.
+                        if (i == 0) bw.Write(headers[i], 0, currentPosition + 4);
                     }
                     var currentChunk = 0;
                     foreach (var mStream in mStreams)
@@ -84,9 +85,8 @@ namespace CyMergeWav
                         mStream.Position = currentPosition + 4;
                         if (currentChunk < chunkPositions.Count)
                         {
-                            // Reads the data length minus 40 bytes, starting just past the data
-                            // size field. For example, a size of 1040 copies 1000 bytes.
-                            int rSize = chunkPositions[currentChunk] - 40;
+                            // Reads the whole data chunk, starting just past the data size field.
+                            int rSize = chunkPositions[currentChunk];
                             byte[] r = new byte[rSize];
                             mStream.Read(r, 0, rSize);
                             bw.Write(r, 0, rSize);
@@ -99,7 +99,7 @@ namespace CyMergeWav
                         sPlay.Stream = null;
                         sPlay.Stream = stream;
                         stream.Position = 0;
-                        sPlay.LoadAsync();
+                        sPlay.Load();
                         // PlaySync blocks the caller until the whole joined stream has finished
                         // playing.
                         sPlay.PlaySync();
