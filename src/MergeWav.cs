@@ -39,6 +39,7 @@ namespace CyMergeWav
                 var headers = new List<byte[]>();
                 var chunkSizes = new List<int>();
                 var chunkPositions = new List<int>();
+                var sizePositions = new List<int>();
                 foreach (var mStream in mStreams)
                 {
                     mStream.Position = 0;
@@ -48,13 +49,13 @@ namespace CyMergeWav
                     // size field sits at 16 + 20 + 4 = 40.
                     var findStartBufferPosition = BitConverter.ToInt32(bytes, 16);
                     currentPosition = findStartBufferPosition + 20 + 4;
+                    sizePositions.Add(currentPosition);
                     headers.Add(bytes);
-                    // Offset 4 is the RIFF chunk size. These sizes are added up later and written
-                    // into every header.
-                    chunkSizes.Add(BitConverter.ToInt32(bytes, 4));
+                    // Each data size; with the first header they make up the joined stream's RIFF size.
+                    chunkSizes.Add(BitConverter.ToInt32(bytes, currentPosition));
                     chunkPositions.Add(BitConverter.ToInt32(bytes, currentPosition));
                 }
-                var sumSize = 0;
+                var sumSize = sizePositions[0] - 4;
                 foreach (var item in chunkSizes)
                 {
                     sumSize += item;
@@ -73,8 +74,7 @@ namespace CyMergeWav
                     for (var i = 0; i < headers.Count; i++)
                     {
                         for (int idx1 = 4, j = 0; idx1 < 8; idx1++, j++) headers[i][idx1] = sumSizeArray[j];
-                        // currentPosition holds the offset computed for the last file read, and
-                        // that one offset is used for every header.
+                        currentPosition = sizePositions[i];
                         for (int idx1 = currentPosition, j = 0; idx1 < currentPosition + 4; idx1++, j++) headers[i][idx1] = sumChunkSizeArray[j];
                         // One header only, the first, up to and with its data size field.
                         if (i == 0) bw.Write(headers[i], 0, currentPosition + 4);
@@ -82,6 +82,7 @@ namespace CyMergeWav
                     var currentChunk = 0;
                     foreach (var mStream in mStreams)
                     {
+                        currentPosition = sizePositions[currentChunk];
                         mStream.Position = currentPosition + 4;
                         if (currentChunk < chunkPositions.Count)
                         {
