@@ -20,10 +20,10 @@ namespace CyMergeWav
                 }
                 // Names are used exactly as split, with no trimming. Duplicates are loaded and
                 // played again each time they appear.
-                List<string> arrayList = args.Split(',').ToList();
+                List<string> names = args.Split(',').ToList();
                 var dir = AppDomain.CurrentDomain.BaseDirectory + "wav\\";
                 var mStreams = new ObservableCollection<Stream>();
-                foreach (var item in arrayList)
+                foreach (var item in names)
                 {
                     var fileName = dir + item;
                     if (!File.Exists(fileName))
@@ -35,10 +35,10 @@ namespace CyMergeWav
                 // If no named file exists, nothing is played.
                 if (!(mStreams.Count > 0)) return;
 
-                var currentPosition = 0;
+                var sizePosition = 0;
                 var headers = new List<byte[]>();
                 var chunkSizes = new List<int>();
-                var chunkPositions = new List<int>();
+                var dataSizes = new List<int>();
                 var sizePositions = new List<int>();
                 foreach (var mStream in mStreams)
                 {
@@ -47,13 +47,13 @@ namespace CyMergeWav
                     mStream.Read(bytes, 0, bytes.Length);
                     // Offset 16 holds the fmt chunk length, so for a 16-byte fmt chunk the data
                     // size field sits at 16 + 20 + 4 = 40.
-                    var findStartBufferPosition = BitConverter.ToInt32(bytes, 16);
-                    currentPosition = findStartBufferPosition + 20 + 4;
-                    sizePositions.Add(currentPosition);
+                    var fmtSize = BitConverter.ToInt32(bytes, 16);
+                    sizePosition = fmtSize + 20 + 4;
+                    sizePositions.Add(sizePosition);
                     headers.Add(bytes);
                     // Each data size; with the first header they make up the joined stream's RIFF size.
-                    chunkSizes.Add(BitConverter.ToInt32(bytes, currentPosition));
-                    chunkPositions.Add(BitConverter.ToInt32(bytes, currentPosition));
+                    chunkSizes.Add(BitConverter.ToInt32(bytes, sizePosition));
+                    dataSizes.Add(BitConverter.ToInt32(bytes, sizePosition));
                 }
                 var sumSize = sizePositions[0] - 4;
                 foreach (var item in chunkSizes)
@@ -62,7 +62,7 @@ namespace CyMergeWav
                 }
                 var sumSizeArray = BitConverter.GetBytes(sumSize);
                 var sumChunkSize = 0;
-                foreach (var item in chunkPositions)
+                foreach (var item in dataSizes)
                 {
                     sumChunkSize += item;
                 }
@@ -74,20 +74,20 @@ namespace CyMergeWav
                     for (var i = 0; i < headers.Count; i++)
                     {
                         for (int idx1 = 4, j = 0; idx1 < 8; idx1++, j++) headers[i][idx1] = sumSizeArray[j];
-                        currentPosition = sizePositions[i];
-                        for (int idx1 = currentPosition, j = 0; idx1 < currentPosition + 4; idx1++, j++) headers[i][idx1] = sumChunkSizeArray[j];
+                        sizePosition = sizePositions[i];
+                        for (int idx1 = sizePosition, j = 0; idx1 < sizePosition + 4; idx1++, j++) headers[i][idx1] = sumChunkSizeArray[j];
                         // One header only, the first, up to and with its data size field.
-                        if (i == 0) bw.Write(headers[i], 0, currentPosition + 4);
+                        if (i == 0) bw.Write(headers[i], 0, sizePosition + 4);
                     }
                     var currentChunk = 0;
                     foreach (var mStream in mStreams)
                     {
-                        currentPosition = sizePositions[currentChunk];
-                        mStream.Position = currentPosition + 4;
-                        if (currentChunk < chunkPositions.Count)
+                        sizePosition = sizePositions[currentChunk];
+                        mStream.Position = sizePosition + 4;
+                        if (currentChunk < dataSizes.Count)
                         {
                             // Reads the whole data chunk, starting just past the data size field.
-                            int rSize = chunkPositions[currentChunk];
+                            int rSize = dataSizes[currentChunk];
                             byte[] r = new byte[rSize];
                             mStream.Read(r, 0, rSize);
                             bw.Write(r, 0, rSize);
