@@ -73,9 +73,9 @@ namespace CyMergeWav
                     var bw = new BinaryWriter(stream);
                     for (var i = 0; i < headers.Count; i++)
                     {
-                        for (int idx1 = 4, j = 0; idx1 < 8; idx1++, j++) headers[i][idx1] = sumSizeArray[j];
+                        for (int offset = 4, j = 0; offset < 8; offset++, j++) headers[i][offset] = sumSizeArray[j];
                         sizePosition = sizePositions[i];
-                        for (int idx1 = sizePosition, j = 0; idx1 < sizePosition + 4; idx1++, j++) headers[i][idx1] = sumChunkSizeArray[j];
+                        for (int offset = sizePosition, j = 0; offset < sizePosition + 4; offset++, j++) headers[i][offset] = sumChunkSizeArray[j];
                         // One header only, the first, up to and with its data size field.
                         if (i == 0) bw.Write(headers[i], 0, sizePosition + 4);
                     }
@@ -87,29 +87,29 @@ namespace CyMergeWav
                         if (currentChunk < dataSizes.Count)
                         {
                             // Reads the whole data chunk, starting just past the data size field.
-                            int rSize = dataSizes[currentChunk];
-                            byte[] r = new byte[rSize];
-                            mStream.Read(r, 0, rSize);
-                            bw.Write(r, 0, rSize);
+                            int dataSize = dataSizes[currentChunk];
+                            byte[] data = new byte[dataSize];
+                            mStream.Read(data, 0, dataSize);
+                            bw.Write(data, 0, dataSize);
                             currentChunk++;
                         }
                     }
-                    var sPlay = new SoundPlayer();
+                    var player = new SoundPlayer();
                     if (stream != null)
                     {
-                        sPlay.Stream = null;
-                        sPlay.Stream = stream;
+                        player.Stream = null;
+                        player.Stream = stream;
                         stream.Position = 0;
-                        sPlay.Load();
+                        player.Load();
                         // PlaySync blocks the caller until the whole joined stream has finished
                         // playing.
-                        sPlay.PlaySync();
+                        player.PlaySync();
                     }
                     bw.Flush();
                     bw.Close();
                     stream.Flush();
                     stream.Close();
-                    sPlay.Dispose();
+                    player.Dispose();
                     bw.Dispose();
                     stream.Dispose();
                 }
