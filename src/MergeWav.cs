@@ -61,12 +61,12 @@ namespace CyMergeWav
                     sumSize += item;
                 }
                 var sumSizeArray = BitConverter.GetBytes(sumSize);
-                var sumChunkSize = 0;
+                var sumDataSize = 0;
                 foreach (var item in dataSizes)
                 {
-                    sumChunkSize += item;
+                    sumDataSize += item;
                 }
-                var sumChunkSizeArray = BitConverter.GetBytes(sumChunkSize);
+                var sumDataSizeArray = BitConverter.GetBytes(sumDataSize);
 
                 using (Stream stream = new MemoryStream())
                 {
@@ -75,7 +75,7 @@ namespace CyMergeWav
                     {
                         for (int offset = 4, j = 0; offset < 8; offset++, j++) headers[i][offset] = sumSizeArray[j];
                         sizePosition = sizePositions[i];
-                        for (int offset = sizePosition, j = 0; offset < sizePosition + 4; offset++, j++) headers[i][offset] = sumChunkSizeArray[j];
+                        for (int offset = sizePosition, j = 0; offset < sizePosition + 4; offset++, j++) headers[i][offset] = sumDataSizeArray[j];
                         // One header only, the first, up to and with its data size field.
                         if (i == 0) bw.Write(headers[i], 0, sizePosition + 4);
                     }
